@@ -106,10 +106,8 @@ public class TouchStateHandler : MonoBehaviour {
     }
 
     public void playTrack(GameObject pGameObject) {
-
-
-
-
+        m_LoadingScreen.SetActiveRecursively(true);
+        TrackManager.loadTrack();
     }
 
     public void pauseGame(GameObject pGameObject) {
