@@ -127,7 +127,8 @@ namespace UnityEngine {
     }
 
     // The engine's frame: Start on the scripts not yet started, Update on those whose objects were
-    // active when it began, then game time (scaled by Time.timeScale), tweens and due Invokes.
+    // active when it began, then game time (scaled by Time.timeScale), tweens and due Invokes, and Start
+    // on what these activated or loaded.
     public static class Engine {
         public static double time;
         internal static List<(MonoBehaviour script, string method, double due)> invokes = new();
