@@ -21,16 +21,6 @@ public class MainMenuScript : MonoBehaviour {
         if (!Application.isEditor)
         {
 			VungleManager.instance.isVideoAdAvailable();
-			
-			// AdMob interstitial if one has loaded, otherwise Chartboost's default location.
-			if(AdmobEventListener.IsInterstitialLoaded) 
-			{
-				AdMobManager.instance.showInterstitialAd();
-			}
-			else
-			{
-				Chartboost.CBBinding.showInterstitial("default");
-			}
         }
     }
 
