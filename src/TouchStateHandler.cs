@@ -96,7 +96,6 @@ public class TouchStateHandler : MonoBehaviour {
         // that starts with a digit or has no digits makes this throw.
         String[] splits = Regex.Split(pTrackSelected,@"\D+");
         
-        int previousTrackNum = PlayerPrefs.GetInt("selectedtrack");
         int selectedTrack = Convert.ToInt32(splits[1]);
         
         
