@@ -70,8 +70,7 @@ public class TouchStateHandler : MonoBehaviour {
 
     
     public void loadTrackSelectionScene() {
-        String pSceneName = "Track_Selection";
-        Application.LoadLevelAsync(pSceneName);
+        Application.LoadLevelAsync("Track_Selection");
         
         // The AdMob interstitial is shown only once it has loaded; otherwise Chartboost is asked
         // instead.
@@ -90,11 +89,9 @@ public class TouchStateHandler : MonoBehaviour {
     }
 
     public void trackSelected(GameObject pGameObject) {
-        String pTrackSelected = pGameObject.name;
-        
         // Splitting on non-digit runs turns "Track12" into "", "12", so splits[1] is 12. A name
         // that starts with a digit or has no digits makes this throw.
-        String[] splits = Regex.Split(pTrackSelected,@"\D+");
+        String[] splits = Regex.Split(pGameObject.name,@"\D+");
         
         int selectedTrack = Convert.ToInt32(splits[1]);
         
@@ -146,9 +143,8 @@ public class TouchStateHandler : MonoBehaviour {
 
     public void loadTrack(GameObject pGO) {
         
-        String pTag = pGO.tag;
         // Same parsing as trackSelected, applied to the tag, so the tag must read like "Track3".
-        String[] splits = Regex.Split(pTag, @"\D+");
+        String[] splits = Regex.Split(pGO.tag, @"\D+");
         int val = Convert.ToInt32(splits[1]);
         print("val = " + val);
         PlayerPrefs.SetInt("selectedtrack", val);
@@ -168,8 +164,7 @@ public class TouchStateHandler : MonoBehaviour {
     }
 
     public void loadMainMenu(GameObject pGO) {
-        string pSceneName = "TokyoDriftUI_New";
-        Application.LoadLevelAsync(pSceneName);
+        Application.LoadLevelAsync("TokyoDriftUI_New");
     }
 
 	// Update is called once per frame
